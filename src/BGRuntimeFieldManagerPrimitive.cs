@@ -13,6 +13,14 @@ namespace BansheeGz.BGDatabase
     [BGRuntimeFieldManager.BGFieldManager(FieldType = typeof(BGFieldBool))]
     public class BGRuntimeFieldManagerBool : BGRuntimeFieldManager
     {
+        public override void Edit(BGFieldCellContext context)
+        {
+            context.styles[0] = context.context.guiCustomization.GetCellStyle(context.last ? BGRuntimeStyle.CellToggle : BGRuntimeStyle.CellToggleLB);
+            if (BGRuntimeEntitiesTableCustomProcessor.PreProcess(context)) return;
+            var field = (BGFieldBool) context.field;
+            field[context.entity.Index] = UnityEngine.GUILayout.Toggle(field[context.entity.Index], "", context.styles[0], context.options);
+            BGRuntimeEntitiesTableCustomProcessor.PostProcess(context);
+        }
     }
 	
     [BGRuntimeFieldManager.BGFieldManager(FieldType = typeof(BGFieldDecimal))]
