@@ -1,6 +1,6 @@
 /*
  * Edits a Bounds cell through a popup of six text fields: centre x, y and z on the first row, and
- * the three extents values on the second. Popup is public and static and takes a setter, so it
+ * the size (width, height and depth) on the second. Popup is public and static and takes a setter, so it
  * works with any field. The value is written only when the popup's second callback runs.
  */
 using System;
@@ -25,9 +25,9 @@ namespace BansheeGz.BGDatabase
             var cy = $"{val.center.y}";
             var cz = $"{val.center.z}";
 
-            var ex = $"{val.extents.x}";
-            var ey = $"{val.extents.y}";
-            var ez = $"{val.extents.z}";
+            var ex = $"{val.size.x}";
+            var ey = $"{val.size.y}";
+            var ez = $"{val.size.z}";
 
             BGRuntimeDatabaseEditor.Popup(400, 40, "Set value", () =>
                 {

@@ -92,7 +92,7 @@ namespace BansheeGz.BGDatabase
 				context.styles[0] = context.DefaultButtonCellStyle;
 				if (!BGRuntimeEntitiesTableCustomProcessor.PreProcess(context))
 				{
-					var result = UnityEngine.GUILayout.Button("create", context.styles[0]);
+					var result = UnityEngine.GUILayout.Button("create", context.styles[0], context.options);
 					BGRuntimeEntitiesTableCustomProcessor.PostProcess(context);
                 
 					if (result)
