@@ -182,11 +182,14 @@ namespace UnityEngine
 
         internal static LayoutGroup Top => areas.Peek().Peek();
 
-        /// <summary>Starts an OnGUI call: one area as big as the screen, and no control drawn yet.</summary>
-        internal static void BeginPass()
+        /// <summary>
+        /// Starts an OnGUI call: one area as big as the screen, and no control drawn yet. Each
+        /// behaviour numbers its controls from its own first id, so two never share a hot control.
+        /// </summary>
+        internal static void BeginPass(int firstControlId)
         {
             areas.Clear();
-            controlId = 0;
+            controlId = firstControlId;
             named.Clear();
             nextControlName = null;
             GUI.enabled = true;

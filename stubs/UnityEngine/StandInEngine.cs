@@ -42,22 +42,24 @@ namespace UnityEngine
             else e.mousePosition = mouse;
             if (e.type == EventType.Repaint) Layout.drawing = new List<DrawnControl>();
 
+            var firstControlId = 0;
             foreach (var behaviour in Object.Scene.ToArray())
             {
+                firstControlId += 1 << 16;
                 var onGui = behaviour.GetType().GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (onGui == null || behaviour == null) continue;
                 var call = (Action) Delegate.CreateDelegate(typeof(Action), behaviour, onGui);
-                Pass(call, new Event {type = EventType.Layout, mousePosition = mouse});
-                Pass(call, e);
+                Pass(call, new Event {type = EventType.Layout, mousePosition = mouse}, firstControlId);
+                Pass(call, e, firstControlId);
             }
 
             if (e.type == EventType.Repaint) LastRepaint = Layout.drawing;
         }
 
-        private static void Pass(Action onGui, Event e)
+        private static void Pass(Action onGui, Event e, int firstControlId)
         {
             Event.current = e;
-            Layout.BeginPass();
+            Layout.BeginPass(firstControlId);
             try
             {
                 onGui();
