@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Example
 {
-    public enum Kind { Sword, Shield, Potion }
+    public enum Kind { Melee, Ranged, Magic }
 
     public enum Size : byte { Small, Medium, Large }
 
