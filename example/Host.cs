@@ -100,6 +100,7 @@ namespace Example
 
         private static void Mouse(EventType type, Vector2 position) => StandInEngine.Send(new Event {type = type, mousePosition = position});
 
-        private static void Repaint() => StandInEngine.Send(new Event {type = EventType.Repaint});
+        /// <summary>Sends a Repaint, whose drawing "screen" prints.</summary>
+        public static void Repaint() => StandInEngine.Send(new Event {type = EventType.Repaint});
     }
 }

@@ -19,7 +19,7 @@ namespace Example
             var editor = new GameObject("Database editor").AddComponent<BGRuntimeDatabaseEditor>();
             new GameObject("Excel").AddComponent<BGExcelImportGo>();
             IntegrationExcelImportExport.Inited = false;
-            StandInEngine.Send(new Event {type = EventType.Repaint});
+            Host.Repaint();
             return editor;
         }
 

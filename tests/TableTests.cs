@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BansheeGz.BGDatabase;
+using Example;
 using SimpleFileBrowser;
 using UnityEngine;
 using Xunit;
@@ -117,7 +118,7 @@ namespace RuntimeEditor.Tests
             BGRuntimeEntityToolSaveLoadA.Path = Path.Combine(folder, "old.bin");
             var editor = new Driver();
             new GameObject("caller").AddComponent<FileDialogCaller>();
-            StandInEngine.Send(new Event {type = EventType.Repaint});
+            Host.Repaint();
 
             editor.Do("click Choose a file");
             Assert.True(BGRuntimeDatabaseEditor.Disabled && editor.Find("Items").Disabled);
@@ -140,7 +141,7 @@ namespace RuntimeEditor.Tests
             editor.ClickCell("weapon", 0);
             var settings = editor.Editor.guiCustomization;
             settings.cellFontSizeExtra = settings.popupFontSizeExtra = settings.tableToolbarFontSizeExtra = 10;
-            StandInEngine.Send(new Event {type = EventType.Repaint});
+            Host.Repaint();
 
             Assert.True(editor.Find("Heroes").Rect.width > toolbar);
             Assert.Equal(32, editor.Find("Ann").Rect.height);
