@@ -2,8 +2,9 @@
  * Small working replacement for the file browser add-on that IntegrationSimpleFileBrowser looks up
  * by name. ShowLoadDialog and ShowSaveDialog place a FileBrowser in the scene, which draws a dialog
  * with the IMGUI stand-in: a path box that starts at initialPath and initialFilename, the entries
- * of that folder (a folder opens, a file fills the path box), the given load or save button, which
- * calls onSuccess with the path, and Cancel, which calls onCancel. Either closes the dialog.
+ * of that folder, none while it does not exist (a folder opens, a file fills the path box), the
+ * given load or save button, which calls onSuccess with the path, and Cancel, which calls onCancel.
+ * Either closes the dialog.
  */
 using System.IO;
 using UnityEngine;
@@ -55,7 +56,7 @@ namespace SimpleFileBrowser
         {
             GUILayout.BeginArea(new Rect(Screen.width / 2 - 300, 100, 600, 600), Style);
             path = GUILayout.TextField(path, Style);
-            var entries = Directory.GetFileSystemEntries(folder);
+            var entries = Directory.Exists(folder) ? Directory.GetFileSystemEntries(folder) : new string[0];
             System.Array.Sort(entries);
             foreach (var entry in entries)
             {
