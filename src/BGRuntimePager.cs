@@ -118,9 +118,9 @@ namespace BansheeGz.BGDatabase
             count = entities.Count;
             
             var pageSize = PageSize;
-            // A page that starts at or past the end is moved back; for example, 45 rows and page 5
-            // gives page 2, start 40 and end 45.
-            if (pageSize * page >= count) page = Mathf.FloorToInt((float) count / pageSize);
+            // A page that starts at or past the end is moved back to the last page; for example, 45
+            // rows and page 5 give page 2, start 40 and end 45, and 40 rows give page 1.
+            if (pageSize * page >= count) page = Mathf.Max(0, count - 1) / pageSize;
             var start = page * pageSize;
             var end = start + pageSize > count ? count : start + pageSize;
             // Rows after the page go first, removed from the back, so the lower indices used by
