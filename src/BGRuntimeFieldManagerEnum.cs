@@ -65,26 +65,26 @@ namespace BansheeGz.BGDatabase
         {
             // Returns "[None]" for a null or empty list; otherwise joins the values, so a list of
             // A and B gives "A, B".
-            var value = (fieldTyped as BGField<List<Enum>>)[entityIndex];
-                    if (value == null || value.Count == 0) return "[None]";
-                    var text = "";
-                    for (var i = 0; i < value.Count; i++)
-                    {
-                        if (i != 0) text += ", ";
-                        text += value[i];
-                    }
-                    return text;
+            var value = fieldTyped[entityIndex];
+            if (value == null || value.Count == 0) return "[None]";
+            var text = "";
+            for (var i = 0; i < value.Count; i++)
+            {
+                if (i != 0) text += ", ";
+                text += value[i];
+            }
+            return text;
         }
 
         protected override void OnClick(BGFieldEnumList field, int entityIndex, BGFieldCellContext context)
         {
-            var values = Enum.GetValues(((BGFieldEnumListA<int>)field).EnumType);
+            var values = Enum.GetValues(field.EnumType);
             var scrollPane = new BGRuntimeScrollView(() =>
             {
 
                 // The list is read again on each frame, so the toggles reflect the value as
                 // stored.
-                var list = ((BGField<List<Enum>>)field)[entityIndex];
+                var list = field[entityIndex];
 
                 foreach (var value in values)
                     BGRuntimeUtility.Horizontal(()=>
@@ -109,7 +109,7 @@ namespace BansheeGz.BGDatabase
                         }
                         else list.RemoveAll(v=>Equals(v,value));
                         
-                        ((BGField<List<Enum>>)field)[entityIndex] = list;
+                        field[entityIndex] = list;
                     });
 
             },makeScrollViewVertical:false);
