@@ -74,8 +74,8 @@ namespace BansheeGz.BGDatabase
                             
 						var toggleColumn = new BGRuntimeFieldManagerRelationMultiple.TableColumnSelected(entity =>
 							{
-								var text = field[entityIndex];
-								return text != null && text.Contains(entity);
+								var list = field[entityIndex];
+								return list != null && list.Contains(entity);
 							}, entityIndex);
 						toggleColumn.OnSelect += table.FireEvent;
 						table.Add(toggleColumn, 0);
@@ -86,18 +86,18 @@ namespace BansheeGz.BGDatabase
 							// Toggle example: from [A,B], selecting B gives [A] and selecting C
 							// gives [A,B,C]. Writing the list back stores the list that was
 							// created when the cell was null.
-							var text = field[entityIndex];
-							if (text==null || !text.Contains(entity))
+							var list = field[entityIndex];
+							if (list==null || !list.Contains(entity))
 							{
-								text = text ?? new List<BGEntity>();
-								text.Add(entity);
+								list = list ?? new List<BGEntity>();
+								list.Add(entity);
 							}
 							else
 							{
-								text.Remove(entity);
+								list.Remove(entity);
 							}
 
-							field[entityIndex] = text;
+							field[entityIndex] = list;
 						};
 						
 					}
