@@ -78,7 +78,7 @@ namespace BansheeGz.BGDatabase
 		/// Subclasses draw only the editor for a present value, within the layout options they are
 		/// given.
 		/// </summary>
-		protected abstract void EditValue(BGFieldCachedStructNullableA<T> field, int entityIndex, UnityEngine.GUILayoutOption[] getOptions, BGFieldCellContext context);
+		protected abstract void EditValue(BGFieldCachedStructNullableA<T> field, int entityIndex, UnityEngine.GUILayoutOption[] options, BGFieldCellContext context);
 		
 		public override void Edit(BGFieldCellContext context)
 		{
