@@ -74,7 +74,6 @@ namespace BansheeGz.BGDatabase
             }
         }
 
-        private int pageSize = DefaultPageSize;
         /// <summary>
         /// Getter example: a getter returning 0 gives 20, and one returning 50 gives 50. The setter
         /// clamps to at least 1 and does nothing when no setter is set.
@@ -182,9 +181,9 @@ namespace BansheeGz.BGDatabase
             if (totalProvider != null && count > totalProvider()) count = totalProvider();
             // Example: 45 rows with size 20 gives 3 pages; 0 rows gives 0 pages, which is shown as
             // "/ 1".
-            var countOfpages = (int) Mathf.Ceil((float) count / PageSize);
+            var countOfPages = (int) Mathf.Ceil((float) count / PageSize);
             // Goes through the Page setter, so clamping the page also fires OnChange.
-            if (Page + 1 > countOfpages && countOfpages > 0) Page = countOfpages - 1;
+            if (Page + 1 > countOfPages && countOfPages > 0) Page = countOfPages - 1;
 
 
             Label(pageContent);
@@ -192,19 +191,19 @@ namespace BansheeGz.BGDatabase
             // This style is only used to measure the page-count label so that its width fits its
             // text.
             var style = guiCustomization == null ? BGRuntimeStyle.Editor_label : guiCustomization.GetToolbarStyle(BGRuntimeStyle.Editor_label);
-            var content = new GUIContent("/ " + (countOfpages == 0 ? 1 : countOfpages),"Number of pages");
+            var content = new GUIContent("/ " + (countOfPages == 0 ? 1 : countOfPages),"Number of pages");
             var width = style.CalcSize(content).x;
             Label(content, style, GUILayout.Width(width));
 
             // The row counter turns red when count differs from the total, that is, when rows are
             // filtered out.
-            var toolbarStyle1 = !(totalProvider != null && totalProvider() != count) ? BGRuntimeStyle.Editor_label : new GUIStyle(BGRuntimeStyle.Editor_label){normal = {textColor = Color.red}};
-            if (guiCustomization != null) toolbarStyle1 = guiCustomization.GetToolbarStyle(toolbarStyle1);
+            var countStyle = !(totalProvider != null && totalProvider() != count) ? BGRuntimeStyle.Editor_label : new GUIStyle(BGRuntimeStyle.Editor_label){normal = {textColor = Color.red}};
+            if (guiCustomization != null) countStyle = guiCustomization.GetToolbarStyle(countStyle);
             
             // Shows "[12/45]" when 12 of 45 rows remain and "[45]" otherwise.
             content = new GUIContent("["+(totalProvider != null && totalProvider()!=count ? count+"/"+totalProvider() : ""+count) + "]","Total number of rows");
-            width = toolbarStyle1.CalcSize(content).x;
-            Label(content, toolbarStyle1, GUILayout.Width(width));
+            width = countStyle.CalcSize(content).x;
+            Label(content, countStyle, GUILayout.Width(width));
 
 
             if (SizeGetter == null || SizeSetter == null)
@@ -247,51 +246,47 @@ namespace BansheeGz.BGDatabase
                     Refresh();
                 }
 
-            using (BGUsingRuntime.DisableGUI(page + 1 >= countOfpages))
+            using (BGUsingRuntime.DisableGUI(page + 1 >= countOfPages))
                 if (GUILayout.Button(BGBinaryRuntimeResources.BGNext.Texture, BGRuntimeStyle.Button, options))
                 {
                     page++;
                     Refresh();
                 }
 
-            using (BGUsingRuntime.DisableGUI(page + 1 >= countOfpages))
+            using (BGUsingRuntime.DisableGUI(page + 1 >= countOfPages))
                 if (GUILayout.Button(BGBinaryRuntimeResources.BGLast.Texture, BGRuntimeStyle.Button, options))
                 {
-                    page = countOfpages - 1;
+                    page = countOfPages - 1;
                     Refresh();
                 }
             // Opens a popup whose callback runs every frame and closes the popup when it returns
             // true.
             if (Button("Go", GUILayout.Width(style.CalcSize(new GUIContent("Go")).x)))
             {
-                {
-                    // Captured by the callback, so the typed text persists across popup frames.
-                    var rowsNumberStr = "";
-                    BGRuntimeDatabaseEditor.Popup(300,40,"Go to record #",()=>
+                // Captured by the callback, so the typed text persists across popup frames.
+                var rowsNumberStr = "";
+                BGRuntimeDatabaseEditor.Popup(300,40,"Go to record #",()=>
+                    {
+                        var exit = false;
+                        BGRuntimeUtility.Horizontal(()=>
                         {
-                            var exit = false;
-                            BGRuntimeUtility.Horizontal(()=>
+                            GUILayout.Label("Record # (0-"+(count-1)+")",guiCustomization == null ? BGRuntimeStyle.Editor_label : guiCustomization.GetToolbarStyle(BGRuntimeStyle.Editor_label));
+                            rowsNumberStr = GUILayout.TextField(rowsNumberStr,guiCustomization == null ? BGRuntimeStyle.Editor_textField : guiCustomization.GetToolbarStyle(BGRuntimeStyle.Editor_textField));
+                            // The record number is a position among the filtered rows,
+                            // accepted only in 0..count-1.
+                            if (Button("Go",GUILayout.Width(40)) && int.TryParse(rowsNumberStr, out var number) && number >= 0 && number < count)
                             {
-                                GUILayout.Label("Record # (0-"+(count-1)+")",guiCustomization == null ? BGRuntimeStyle.Editor_label : guiCustomization.GetToolbarStyle(BGRuntimeStyle.Editor_label));
-                                rowsNumberStr = GUILayout.TextField(rowsNumberStr,guiCustomization == null ? BGRuntimeStyle.Editor_textField : guiCustomization.GetToolbarStyle(BGRuntimeStyle.Editor_textField));
-                                // The record number is a position among the filtered rows,
-                                // accepted only in 0..count-1.
-                                if (Button("Go",GUILayout.Width(40)) && int.TryParse(rowsNumberStr, out var number) && number >= 0 && number < count)
-                                {
-                                    // Integer division happens before the cast; for example,
-                                    // record 45 with size 20 gives page 2.
-                                    page = Mathf.FloorToInt((float) (number / PageSize));
-                                    BGRuntimeUtility.ResetHotControl();
-                                    FireEvent();
-                                    exit = true;
-                                }
-                            });
-                            return exit;
-                        }
-                        );
-                }
-
-
+                                // Integer division; for example, record 45 with size 20
+                                // gives page 2.
+                                page = number / PageSize;
+                                BGRuntimeUtility.ResetHotControl();
+                                FireEvent();
+                                exit = true;
+                            }
+                        });
+                        return exit;
+                    }
+                    );
             }
         }
 
