@@ -52,7 +52,11 @@ namespace BansheeGz.BGDatabase
             BGRuntimeDatabaseEditor.Popup(600, 520, "Set value", () =>
             {
                 //page + nav
-                BGRuntimeUtility.Horizontal(() =>{                    pager.Gui();                    GUILayout.FlexibleSpace();                });
+                BGRuntimeUtility.Horizontal(() =>
+                {
+                    pager.Gui();
+                    GUILayout.FlexibleSpace();
+                });
                 //list
                 table.Gui();
                 return selected!=null;
