@@ -2,7 +2,7 @@
  * Draws a generic IMGUI table: a header row that follows the body's horizontal scroll, then a
  * scroll view listing the rows from Provider, one horizontal group per item, with each column
  * drawing its own cell. Gui draws headers first because DrawHeaders sizes the rects and contexts
- * arrays and builds the per-column layout options that MyGui then hands to the columns. When
+ * arrays and builds the per-column layout options that DrawRows then hands to the columns. When
  * ViewPort is set, only rows within the visible area are drawn, and empty space stands in for the
  * rest. Columns with a SetWidth callback can be resized by dragging their header's right border.
  */
@@ -24,7 +24,7 @@ namespace BansheeGz.BGDatabase
         /// </summary>
         protected readonly List<TableColumn> columns = new List<TableColumn>();
         /// <summary>
-        /// Its content callback is MyGui. Its Position drives both row culling and the header's
+        /// Its content callback is DrawRows. Its Position drives both row culling and the header's
         /// horizontal offset.
         /// </summary>
         private readonly BGRuntimeScrollView scrollView;
@@ -58,7 +58,7 @@ namespace BansheeGz.BGDatabase
 
         public BGRuntimeTable()
         {
-            scrollView = new BGRuntimeScrollView(MyGui, false, false);
+            scrollView = new BGRuntimeScrollView(DrawRows, false, false);
         }
 
         protected void Clear()
@@ -93,7 +93,7 @@ namespace BansheeGz.BGDatabase
         }
 
         //rows 
-        private void MyGui()
+        private void DrawRows()
         {
             var list = Provider();
             if (list == null || list.Count == 0)
@@ -190,11 +190,9 @@ namespace BansheeGz.BGDatabase
                 if (rects == null || rects.Length != columns.Count) rects = new Rect[columns.Count];
                 if (contexts == null || contexts.Length != columns.Count) contexts = new BGTableColumnContext[columns.Count];
                 
-                int i;
-                TableColumn tableColumn;
-                for (i = 0; i < columns.Count; i++)
+                for (var i = 0; i < columns.Count; i++)
                 {
-                    tableColumn = columns[i];
+                    var tableColumn = columns[i];
                     GUILayout.Label(tableColumn.Name, GetTableHeaderStyle(tableColumn, i),
                         BGRuntimeUtility.GetOptions(tableColumn.Width, HeaderHeight));
                     rects[i] = GUILayoutUtility.GetLastRect();
@@ -206,9 +204,9 @@ namespace BansheeGz.BGDatabase
                 //column resize 
                 var mousePosition = Event.current.mousePosition;
                 Rect? previousRect = null;
-                for (i = 0; i < columns.Count; i++)
+                for (var i = 0; i < columns.Count; i++)
                 {
-                    tableColumn = columns[i];
+                    var tableColumn = columns[i];
                     if (tableColumn.SetWidth == null) continue;
                     var rect = rects[i];
                     // The hot zone is 8 pixels wide and centred on the header's right edge; for a
